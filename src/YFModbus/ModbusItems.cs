@@ -59,8 +59,7 @@ namespace JaldeDor
         /// <param name="filePath"></param>
         public void SaveToXml(string filePath)
         {
-            object settingsObject = this;
-            if (!string.IsNullOrEmpty(filePath) && settingsObject != null)
+            if (!string.IsNullOrEmpty(filePath))
             {
                 using (StreamWriter sw = new StreamWriter(filePath))
                 {
@@ -69,7 +68,7 @@ namespace JaldeDor
                         typeof(ModbusItems.ModbusType),                    
                         typeof(ModbusItems.ItemConfig),
                     });
-                    serializer.Serialize(sw, settingsObject);
+                    serializer.Serialize(sw, this);
                 }
             }
         }
